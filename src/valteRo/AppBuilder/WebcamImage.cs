@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace valteRo.AppBuilder {
+    public class WebcamImage : MonoBehaviour
+    {
+        private RawImage image;
+        private WebCamTexture webCamTexture;
+
+        private Quaternion baseRotation;
+
+        // Use this for initialization
+        void Start()
+        {
+            //get current device name
+            string cam = WebCamTexture.devices[0].name;
+            webCamTexture = new WebCamTexture();
+            webCamTexture.Play();
+
+            image = GetComponent<RawImage>();
+            baseRotation = transform.rotation;
+            image.texture = webCamTexture;
+        }
+
+        // Update is called once per frame
+        void Update()
+        { 
+        }
+    }
+}
