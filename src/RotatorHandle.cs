@@ -93,7 +93,7 @@ public class RotatorHandle : MonoBehaviour
                 Vector3 startDir = startPoint - center;
                 Vector3 dragDir = dragPoint - center;
 
-                if (type == RotateType.ANY)
+                if (type == RotateType.ALL_XYZ)
                 {
                     axis = Vector3.Cross(startDir, dragDir);
                     angle = Vector3.SignedAngle(startDir, dragDir, axis);
