@@ -152,6 +152,7 @@ public class UIVideo : MonoBehaviour
         {
             yield return new WaitForEndOfFrame();
         }
+        onVideoEnd.Invoke();
     }
 
     public void Pause()

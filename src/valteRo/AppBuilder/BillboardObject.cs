@@ -36,7 +36,7 @@ namespace valteRo.AppBuilder {
             if (mainCam != null)
             {
                 Vector3 mcTransform;
-                mcTransform = mainCam.position - transform.position;
+                mcTransform = mainCam.position;
 
                 if (axis == eAxisType.XYZ)
                 {

@@ -127,6 +127,7 @@ namespace valteRo.AppBuilder {
             else if(currentShot.type == ShotType360.Video360)
             {
                 rend.sharedMaterial.mainTexture = null;
+                player.clip = currentShot.video;
                 player.enabled = true;
             }
             CreateDestinations();
