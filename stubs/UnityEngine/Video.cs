@@ -12,8 +12,6 @@ namespace UnityEngine.Video
     {
         None,
         AudioSource,
-        Direct,
-        APIOnly,
     }
 
     public class VideoClip : Object
