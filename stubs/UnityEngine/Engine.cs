@@ -167,7 +167,7 @@ namespace UnityEngine
         public static RaycastHit[] RaycastAll(Ray ray)
         {
             var hits = new List<RaycastHit>();
-            foreach (var c in StandIn.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>())
+            foreach (var c in StandIn.ActiveComponents().OfType<Collider>())
             {
                 if (c.Hit(ray, out RaycastHit hit)) hits.Add(hit);
             }

@@ -25,7 +25,7 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
 
         public static T FindObjectOfType<T>() where T : Object =>
-            StandIn.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+            StandIn.ActiveComponents().OfType<T>().FirstOrDefault();
 
         public static void DestroyImmediate(Object obj)
         {
@@ -311,8 +311,10 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static GameObject pressed;
 
-        static List<Behaviour> Behaviours() =>
-            objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Behaviour>().ToList();
+        internal static IEnumerable<Component> ActiveComponents() =>
+            objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList();
+
+        static List<Behaviour> Behaviours() => ActiveComponents().OfType<Behaviour>().ToList();
 
         public static void Frame()
         {
