@@ -251,11 +251,7 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine) => Begin(routine, null);
 
-        public void StartCoroutine(string methodName)
-        {
-            var m = GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
-            Begin((IEnumerator)m.Invoke(this, null), methodName);
-        }
+        public void StartCoroutine(string methodName) => Begin((IEnumerator)Send(methodName), methodName);
 
         public void StopCoroutine(string methodName) => routines.RemoveAll(r => r.name == methodName);
 
@@ -312,7 +308,7 @@ namespace UnityEngine
         static GameObject pressed;
 
         internal static IEnumerable<Component> ActiveComponents() =>
-            objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList();
+            objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components);
 
         static List<Behaviour> Behaviours() => ActiveComponents().OfType<Behaviour>().ToList();
 
