@@ -212,6 +212,7 @@ namespace UnityEngine
         }
 
         public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
     }
 
     public class Material : Object

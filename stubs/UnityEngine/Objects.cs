@@ -138,6 +138,7 @@ namespace UnityEngine
         internal void Kill()
         {
             foreach (var child in transform.children.ToArray()) child.gameObject.Kill();
+            foreach (var b in components.OfType<Behaviour>().Where(b => b.awake)) b.Send("OnDestroy");
             destroyed = true;
             foreach (var c in components) c.destroyed = true;
             StandIn.objects.Remove(this);

@@ -13,7 +13,7 @@ namespace valteRo.AppBuilder {
         void Start()
         {
             //get current device name
-            string cam = WebCamTexture.devices[0].name;
+            string cam = WebCamTexture.devices.Length > 0 ? WebCamTexture.devices[0].name : null;
             webCamTexture = new WebCamTexture();
             webCamTexture.Play();
 
@@ -25,6 +25,15 @@ namespace valteRo.AppBuilder {
         // Update is called once per frame
         void Update()
         { 
+        }
+
+        // Releases the camera when this object is destroyed or its scene unloads.
+        void OnDestroy()
+        {
+            if (webCamTexture != null)
+            {
+                webCamTexture.Stop();
+            }
         }
     }
 }
