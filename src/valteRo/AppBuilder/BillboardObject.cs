@@ -35,8 +35,7 @@ namespace valteRo.AppBuilder {
             // Rotation is skipped while no camera is set.
             if (mainCam != null)
             {
-                Vector3 mcTransform;
-                mcTransform = mainCam.position;
+                Vector3 lookTarget = mainCam.position;
 
                 if (axis == eAxisType.XYZ)
                 {
@@ -44,18 +43,18 @@ namespace valteRo.AppBuilder {
                 }
                 if (axis == eAxisType.XAxis)
                 {
-                    mcTransform.x = transform.position.x;
+                    lookTarget.x = transform.position.x;
                 }
                 else if (axis == eAxisType.YAxis)
                 {
-                    mcTransform.y = transform.position.y;
+                    lookTarget.y = transform.position.y;
                 }
                 else if (axis == eAxisType.ZAxis)
                 {
-                    mcTransform.z = transform.position.z;
+                    lookTarget.z = transform.position.z;
                 }
 
-                transform.LookAt(mcTransform);
+                transform.LookAt(lookTarget);
             }
         }
     }
