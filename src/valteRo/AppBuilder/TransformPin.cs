@@ -7,7 +7,7 @@ namespace valteRo.AppBuilder {
         public Transform pinnedObject;
         private Camera cam;
         private RectTransform rt;
-        float aspect = (16) / (9.0f);
+        float aspect = 16 / 9.0f;
 
 
         // Use this for initialization
@@ -34,7 +34,7 @@ namespace valteRo.AppBuilder {
             float refWidth = (aspect >= 1) ? 2048 : 1154;
             // Example: at aspect 16/9, refWidth is 2048; a viewport point of (0.75, 0.75) gives
             // (512, 288).
-            rt.anchoredPosition = (Vector3)(new Vector3((p.x - .5f) * refWidth, (p.y - .5f) * refWidth / aspect));
+            rt.anchoredPosition = new Vector2((p.x - .5f) * refWidth, (p.y - .5f) * refWidth / aspect);
         }
 
         public void CreatePinnedObject()
